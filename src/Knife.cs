@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the MeeleeWeapon raycast attack unchanged.
+/// </summary>
+public class Knife : MeeleeWeapon {
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+[RequireComponent (typeof(Rigidbody))]
+public class MolotovBottle : MonoBehaviour {
+
+	private AudioSource audioSource;
+	public GameObject firePrefab;
+	void Start () 
+	{
+		audioSource = GetComponent<AudioSource>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	/// <summary>
+	/// The first collision of any kind ends the bottle. Fire spawns at its last position with an
+	/// identity rotation.
+	/// </summary>
+	void OnCollisionEnter(Collision other)
+	{
+		Instantiate(firePrefab, transform.position, new Quaternion(0, 0, 0, 0));
+		audioSource.Play ();
+		Destroy (gameObject);
+	}
+}

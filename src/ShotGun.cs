@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No overrides; differences come only from inspector values.
+/// </summary>
+public class ShotGun : RangedWeapon {
+}

@@ -151,6 +151,7 @@ namespace AmbulanceDriver
             {
                 Time.timeScale = 0;
                 miniGame1.gameObject.SetActive(true);
+                NPCEventMaster.Instance.OnStartMiniGame1();
                 return;
             }
 
@@ -197,11 +198,13 @@ namespace AmbulanceDriver
                 if (minigame == 1)
                 {
                     miniGame1.gameObject.SetActive(true);
+                    NPCEventMaster.Instance.OnStartMiniGame1();
                 }
 
                 else
                 {
                     miniGame2.gameObject.SetActive(true);
+                    NPCEventMaster.Instance.OnStartMiniGame2();
                 }
             }
         }

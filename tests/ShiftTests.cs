@@ -96,6 +96,16 @@ public class ShiftTests
         Assert.Equal("0", Play.Shown("Patients"));
         Assert.Equal("0", Play.Shown("Total"));
         Assert.Equal(0, CharParameters_Kostil.inst.Money);
+
+        // The next shift has only its own patients.
+        scene.Run("garage");
+        scene.Run("go");
+        var waiting = Play.Waiting(scene);
+        Play.Park(scene, scene.patients.transform.GetChild(waiting[0] - 1));
+        if (Play.MiniGameOpen(scene))
+            scene.Run("win");
+        Play.Park(scene, scene.marker.transform);
+        Assert.Equal(waiting.Skip(1), Play.Waiting(scene));
     }
 
     [Fact]

@@ -90,6 +90,7 @@ namespace AmbulanceDriver
             if (breakCounts <= 0)
                 Debug.LogError("breakCounts <= 0");
 
+            listCharacters.Clear();
             foreach (Transform child in listForActivate)
             {
                 child.gameObject.SetActive(true);

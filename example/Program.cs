@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Plays the game's scene: one command a line from standard input, then what the player sees.
@@ -13,7 +14,14 @@ public static class Program
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
             Console.WriteLine("> " + line);
-            scene.Run(line);
+            try
+            {
+                scene.Run(line);
+            }
+            catch (Exception e) when (e is FormatException || e is KeyNotFoundException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)
+            {
+                Console.WriteLine("Unknown command: " + line);
+            }
             Console.WriteLine(scene.Describe());
         }
     }

@@ -14,7 +14,8 @@ public static class XLocalization
         if (_texts == null)
         {
             _texts = new Dictionary<string, string>();
-            foreach (var line in Resources.Load<TextAsset>("Localization").text.Split('\n'))
+            var table = Resources.Load<TextAsset>("Localization");
+            foreach (var line in table ? table.text.Split('\n') : new string[0])
             {
                 var pair = line.TrimEnd('\r').Split('\t');
                 if (pair.Length == 2)

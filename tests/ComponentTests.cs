@@ -33,12 +33,12 @@ public class ComponentTests
     }
 
     [Fact]
-    public void TheCarNameFadesOppositeToTheLockAndGetsItsAlphaBack()
+    public void TheCarNameFadesOppositeToTheFadeImageAndGetsItsAlphaBack()
     {
         var scene = Play.NewScene();
         var name = GameObject.Find("CarName").GetComponent<Text>();
-        var lockImage = scene.lockButton.GetComponent<Image>();
-        lockImage.color = new Color(1, 1, 1, 0.25f);
+        Assert.Equal(1f, name.color.a);
+        GameObject.Find("Fade").GetComponent<Image>().color = new Color(0, 0, 0, 0.25f);
         scene.Wait(Scene.FrameLength);
         Assert.Equal(0.75f, name.color.a);
         name.gameObject.SetActive(false);

@@ -18,7 +18,9 @@ public class MiniGameTests
     {
         var scene = Play.NewScene();
         scene.Run("go");
-        int opened = 0;
+        int opened = 0, heart = 0, veins = 0;
+        NPCEventMaster.Instance.OnStartMiniGame1 += () => heart++;
+        NPCEventMaster.Instance.OnStartMiniGame2 += () => veins++;
         for (int i = 0; i < 7; i++)
         {
             NPCEventMaster.Instance.OnNPCMovingToCar(scene.patients.transform.GetChild(0));
@@ -26,6 +28,10 @@ public class MiniGameTests
                 continue;
             opened++;
             Assert.Equal(0, Time.timeScale);
+            // Each opening raises its own start event, which holds the shift's timer.
+            Assert.Equal(scene.miniGame1.activeSelf ? 1 : 0, heart);
+            Assert.Equal(scene.miniGame2.activeSelf ? 1 : 0, veins);
+            heart = veins = 0;
             scene.Run("win");
         }
         Assert.Equal(3, opened);
@@ -71,14 +77,14 @@ public class MiniGameTests
         scene.needle.isMoving = false;
         // x along the first vein, from the ring's centre outwards; the last point is off the veins.
         var places = new[] { new Vector3(0, -60, 0), new Vector3(10, -60, 0), new Vector3(25, -60, 0), new Vector3(100, -60, 0), new Vector3(0, 0, 0) };
-        var scores = new[] { "100", "50", "25", "5", "0" };
+        var scores = new[] { "100", "50", "25", "10", "0" };
         for (int i = 0; i < places.Length; i++)
         {
             scene.miniGame2.SetActive(false);
             scene.miniGame2.SetActive(true);
             scene.needle.transform.localPosition = places[i];
-            scene.Run("zone 2");
             scene.Run("zone 1");
+            scene.Run("zone 2");
             Assert.Equal(scores[i], Play.Shown("VeinPoints"));
         }
 

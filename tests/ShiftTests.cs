@@ -58,13 +58,11 @@ public class ShiftTests
         var scene = Play.NewScene();
         scene.Run("go");
         Assert.Equal("04:00", Play.Shown("Timer"));
+        scene.patients.GetComponent<MainGame>().debugGame1 = true;
         Play.Park(scene, scene.patients.transform.GetChild(Play.Waiting(scene)[0] - 1));
-        if (Play.MiniGameOpen(scene))
-        {
-            scene.Wait(5);
-            Assert.Equal("04:00", Play.Shown("Timer"));
-            scene.Run("win");
-        }
+        scene.Wait(5);
+        Assert.Equal("04:00", Play.Shown("Timer"));
+        scene.Run("win");
         scene.Wait(1);
         Assert.Equal("04:29", Play.Shown("Timer"));
         Play.Park(scene, scene.marker.transform);

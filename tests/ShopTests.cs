@@ -60,6 +60,7 @@ public class ShopTests
         }
         Assert.Equal(100, CharParameters_Kostil.inst.Money);
         Assert.Equal(1, scene.inventory.EnergyDrink);
+        Assert.Contains("Rewarded video shown", log.ToString());
         Assert.Contains("RV_QUEST_Get_enegry_drink", log.ToString());
         Assert.Contains("ShowRewardedVideo", log.ToString());
         Assert.Equal("You got an energy drink", Play.Shown("Notification"));

@@ -34,6 +34,11 @@ public class WeaponTests
         scene.Wait(0.5f);
         scene.Run("attack");
         Assert.Equal(6, scene.weapon.WeaponAmmo);
+
+        // A weapon put away gives its clip back.
+        for (int i = 0; i < 6; i++)
+            scene.Run("weapon");
+        Assert.Equal(18, scene.inventory.BulletsCount(Weapon.WeaponID.pistol));
     }
 
     [Fact]

@@ -244,9 +244,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        // Calls the named method on every MonoBehaviour of this object.
+        // Calls the named method on every MonoBehaviour of this object, if it is active.
         public void SendMessage(string methodName)
         {
+            if (!activeInHierarchy)
+                return;
             foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray())
                 Engine.Call(behaviour, methodName);
         }
@@ -277,17 +279,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return gameObject.CompareTag(value);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -306,11 +297,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName);
         }
     }
 
@@ -376,7 +362,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return gameObject.parent != null ? gameObject.parent.transform : null; }
-            set { SetParent(value); }
         }
 
         // The world position and rotation stay, as with Unity's default.
@@ -449,7 +434,6 @@ namespace UnityEngine
     public struct Rect
     {
         public float width;
-        public float height;
     }
 
     public class RectTransform : Transform
@@ -458,7 +442,7 @@ namespace UnityEngine
 
         public Rect rect
         {
-            get { return new Rect { width = sizeDelta.x, height = sizeDelta.y }; }
+            get { return new Rect { width = sizeDelta.x }; }
         }
     }
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider;
     }
 
     public struct RaycastHit
@@ -111,8 +110,8 @@ namespace UnityEngine
                     contacts.Add(pair);
                     if (_contacts.Contains(pair))
                         continue;
-                    Send(a, "OnCollisionEnter", new Collision { collider = b });
-                    Send(b, "OnCollisionEnter", new Collision { collider = a });
+                    Send(a, "OnCollisionEnter", new Collision());
+                    Send(b, "OnCollisionEnter", new Collision());
                 }
             }
             _contacts = contacts;

@@ -118,7 +118,7 @@ public class WeaponTests
         // The character has flown off: the crate behind it breaks at 0 health.
         scene.Run("attack");
         Assert.NotNull(GameObject.Find("Sparks(Clone)"));
-        Assert.True(scene.crate == null);
+        Assert.Contains("Crate: broken", scene.Describe());
     }
 
     [Fact]

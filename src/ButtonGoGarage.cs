@@ -36,7 +36,7 @@ public class ButtonGoGarage : MonoBehaviour
 
     void OnEnable()
     {
-      
+        _lastSpeedAnimator = GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().speed;
 
     }
 

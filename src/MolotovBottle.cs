@@ -22,8 +22,8 @@ public class MolotovBottle : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision other)
 	{
-		Instantiate(firePrefab, transform.position, new Quaternion(0, 0, 0, 0));
-		audioSource.Play ();
+		Instantiate(firePrefab, transform.position, Quaternion.identity);
+		AudioSource.PlayClipAtPoint(audioSource.clip, transform.position);
 		Destroy (gameObject);
 	}
 }

@@ -48,7 +48,7 @@ public class RangedWeapon : Weapon
 		{
 			return;
 		}
-		weaponAmmo -= bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 		
 		if (audioSource)
         {
@@ -91,7 +91,7 @@ public class RangedWeapon : Weapon
                     {
                         hitInfo.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(damage, gameObject);
                         //Instantiate and destroy BEGIN
-                        instantiatedSparks = Instantiate(blood, hitInfo.point, new Quaternion(0, 0, 0, 0));
+                        instantiatedSparks = Instantiate(blood, hitInfo.point, Quaternion.identity);
                         Destroy(instantiatedSparks.gameObject, 0.5f);
                         //Instantiate and destroy END
                     }
@@ -115,7 +115,7 @@ public class RangedWeapon : Weapon
 				if (instantiatedSparks == null)
 				{
 					//Instantiate and destroy BEGIN
-					instantiatedSparks = Instantiate(sparks, hitInfo.point, new Quaternion(0, 0, 0, 0));
+					instantiatedSparks = Instantiate(sparks, hitInfo.point, Quaternion.identity);
 					Destroy(instantiatedSparks.gameObject, 0.3f);
 					//Instantiate and destroy END
 				}

@@ -14,7 +14,7 @@ public class RocketGun : RangedWeapon
 		{
 			return;
 		}
-		weaponAmmo -= bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 		
 		audioSource.Stop();
 		audioSource.Play();
@@ -33,7 +33,7 @@ public class RocketGun : RangedWeapon
 		// Nothing is spawned when the ray finds no hit within range.
 		if (Physics.Raycast(fireSpotPos, fireSpot.forward, out hitInfo, range))
 		{
-            Destroy(Instantiate(explosion, hitInfo.point, new Quaternion(0, 0, 0, 0)).gameObject, 2);
+            Destroy(Instantiate(explosion, hitInfo.point, Quaternion.identity).gameObject, 2);
         }
 	}
 }

@@ -48,7 +48,7 @@ public class ThrowingWeapon : Weapon
 		{
 			return;
 		}
-        weaponAmmo -= bulletsConsumedPerShot;
+        weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 		
         // Requires an AudioSource on the same object.
         audioSource.Stop();
@@ -59,7 +59,7 @@ public class ThrowingWeapon : Weapon
 		// Spawns 0.3 units ahead of the weapon along the root's forward.
 		GameObject instantiatedItemPrefab = Instantiate(itemPrefab, 
 			launcherPosition + transform.root.forward * 0.3f, 
-			new Quaternion(0, 0, 0, 0));
+			Quaternion.identity);
 		
 		instantiatedItemPrefab.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.forward +
 			missileDirection.y * transform.root.up +

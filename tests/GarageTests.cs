@@ -82,6 +82,7 @@ public class GarageTests
         Assert.False(scene.garage.activeSelf);
         Assert.True(scene.fireGame.activeSelf);
         Assert.Equal("04:00", Play.Shown("Timer"));
+        Assert.Equal(1, scene.player.GetComponent<Animator>().speed);
 
         scene.player.GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>().SitInCar(null, true);
         scene.garage.SetActive(true);

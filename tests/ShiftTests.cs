@@ -46,8 +46,11 @@ public class ShiftTests
         Play.Park(scene, patient);
         Assert.True(patient.gameObject.activeSelf);
 
-        // The components are summed, so opposite ones cancel.
+        // Opposite components don't cancel: the speed counts.
         body.velocity = new Vector3(15, 0, -15);
+        Play.Park(scene, patient);
+        Assert.True(patient.gameObject.activeSelf);
+        body.velocity = new Vector3(10, 0, -10);
         Play.Park(scene, patient);
         Assert.False(patient.gameObject.activeSelf);
     }

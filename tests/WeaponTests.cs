@@ -139,13 +139,23 @@ public class WeaponTests
         var scene = Holding(Weapon.WeaponID.molotov);
         scene.Run("attack");
         scene.Run("attack");
-        Assert.Equal(10, GameObject.Find("MolotovBottle(Clone)").GetComponent<Rigidbody>().velocity.z);
+        var bottle = GameObject.Find("MolotovBottle(Clone)").transform;
+        Assert.Equal(10, bottle.GetComponent<Rigidbody>().velocity.z);
+        Assert.Equal(Quaternion.identity, bottle.rotation);
         scene.Wait(0.5f);
         Assert.Null(GameObject.Find("MolotovBottle(Clone)"));
+        // The bottle's sound outlives it.
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a != scene.weapon.GetComponent<AudioSource>());
         Assert.Equal(2, Object.FindObjectsOfType<Fire>().Length);
         Assert.NotNull(scene.character.GetComponentInChildren<Fire>());
         Assert.True(Health(scene) < 100);
         scene.Wait(5);
         Assert.Empty(Object.FindObjectsOfType<Fire>());
+
+        // A throw that takes more than the clip holds empties it, and the next attack reloads.
+        scene.weapon.bulletsConsumedPerShot = 2;
+        scene.Run("attack");
+        scene.Run("attack");
+        Assert.Equal(0, scene.weapon.WeaponAmmo);
     }
 }

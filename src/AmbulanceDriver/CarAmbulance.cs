@@ -28,9 +28,8 @@ namespace AmbulanceDriver
 				return;
 			}
 			var sumVelocity = _rigidbody.velocity;
-			 // Adds the components rather than taking the length, so opposite components cancel:
-			 // (15, 0, -15) sums to 0 and counts as slow enough.
-			 vectorSumVelocity = sumVelocity.x + sumVelocity.y + sumVelocity.z;
+			 // The car's speed: (15, 0, -15) is about 21.2 and too fast.
+			 vectorSumVelocity = sumVelocity.magnitude;
 			if (vectorSumVelocity >= -20 && vectorSumVelocity <= 20)
 			{
 				// Delivery is checked before pickup. Both markers are matched by a substring of

@@ -141,7 +141,7 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        // (0, 0, 0, 0), which the scripts pass, is no rotation.
+        // (0, 0, 0, 0), which is no valid rotation, is taken as none.
         Quaternion Unit
         {
             get { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; }
@@ -196,6 +196,11 @@ namespace UnityEngine
         public static int Min(int a, int b)
         {
             return Math.Min(a, b);
+        }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
         }
     }
 

@@ -169,9 +169,27 @@ namespace UnityEngine
         }
     }
 
+    // Its length is set by the host, as an imported clip's would be.
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+
     public class AudioSource : Behaviour
     {
         public float volume = 1;
+        public AudioClip clip;
+
+        // Plays the clip on a new object at the point, which goes once the clip has played.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
+        }
 
         public bool isPlaying { get; private set; }
 

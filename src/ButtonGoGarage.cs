@@ -86,14 +86,14 @@ public class ButtonGoGarage : MonoBehaviour
         GameObject go = _carData.Prefab;
         Transform tr = GameObject.Find("START_GAME").transform;
         GameObject currentCarAmbulance = (GameObject)Instantiate(go, tr.position, tr.rotation);
-        Transform atmbulcanceDriver = GameObject.FindGameObjectWithTag("Player").transform;
-		atmbulcanceDriver.GetComponent<GTAThirdPersonCharacter>().SitInCar(currentCarAmbulance.transform, true);
+        Transform ambulanceDriver = GameObject.FindGameObjectWithTag("Player").transform;
+		ambulanceDriver.GetComponent<GTAThirdPersonCharacter>().SitInCar(currentCarAmbulance.transform, true);
         // Hides the whole garage hierarchy through its root, then shows the game and minimap.
         transform.root.gameObject.SetActive(false);
         _fireGame.SetActive(true);
         _minimap.SetActive(true);
 
 
-        atmbulcanceDriver.GetComponent<Animator>().speed = _lastSpeedAnimator;
+        ambulanceDriver.GetComponent<Animator>().speed = _lastSpeedAnimator;
     }
 }

@@ -44,7 +44,7 @@ public class BuyItem : MonoBehaviour
     /// <summary>
     /// Disables the button, so each button instance grants its item only once.
     /// </summary>
-    void SubjectRecived()
+    void SubjectReceived()
     {
         check.SetActive(true);
         center.SetActive(false);
@@ -67,7 +67,7 @@ public class BuyItem : MonoBehaviour
                     charinventory.AidKit++;
                     UINotification.ShowNotification(null,
                     XLocalization.Get("You got a medical aid"), 3, true, null, UINotificationParameters.TopSmall);
-                SubjectRecived();
+                SubjectReceived();
                 }
                 else { UINotification.ShowNotification(null,
                     XLocalization.Get("idNoMoney"), 3, true, null, UINotificationParameters.TopSmall);}
@@ -81,7 +81,7 @@ public class BuyItem : MonoBehaviour
                     charinventory.EnergyDrink++;
                     UINotification.ShowNotification(null,
                     XLocalization.Get("You got an energy drink"), 3, true, null, UINotificationParameters.TopSmall);
-                    SubjectRecived();
+                    SubjectReceived();
                 }
                 else { UINotification.ShowNotification(null,
                     XLocalization.Get("idNoMoney"), 3, true, null, UINotificationParameters.TopSmall); }
@@ -114,7 +114,7 @@ public class BuyItem : MonoBehaviour
                 
                 UINotification.ShowNotification(null,
                     XLocalization.Get("You got a medical aid"), 3, true, null, UINotificationParameters.TopSmall);
-                SubjectRecived();
+                SubjectReceived();
                 break;
             case TypeItem.ENERGETIC:
                 MediatorUnityAnalytics.ClickButton("RV_QUEST_Get_enegry_drink");
@@ -122,7 +122,7 @@ public class BuyItem : MonoBehaviour
                 charinventory.EnergyDrink++;
                 UINotification.ShowNotification(null,
                     XLocalization.Get("You got an energy drink"), 3, true, null, UINotificationParameters.TopSmall);
-                SubjectRecived();
+                SubjectReceived();
                 break;
         }
     }

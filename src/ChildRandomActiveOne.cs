@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ChildRandomActiveOne : MonoBehaviour
 {
-    private Transform _activeChidl;
+    private Transform _activeChild;
 
     void OnEnable()
     {
@@ -14,13 +14,13 @@ public class ChildRandomActiveOne : MonoBehaviour
         }
         // The int overload of Random.Range excludes its upper bound, so any child can be picked.
         // At least one child is required.
-        _activeChidl = transform.GetChild(UnityEngine.Random.Range(0, count));
-        _activeChidl.gameObject.SetActive(true);
+        _activeChild = transform.GetChild(UnityEngine.Random.Range(0, count));
+        _activeChild.gameObject.SetActive(true);
     }
     
     void OnDisable()
     {
         // Hides only the child chosen on enable.
-        _activeChidl.gameObject.SetActive(false);
+        _activeChild.gameObject.SetActive(false);
     }
 }

@@ -76,7 +76,7 @@ public class Weapon : MonoBehaviour
     /// The Time.time after which the next shot is allowed.
     /// </summary>
     float nextTimeShoot;
-    float strangth1;
+    float attackStrength;
 
 	// Use this for initialization
 	public virtual void Start () 
@@ -111,7 +111,7 @@ public class Weapon : MonoBehaviour
 
                     nextTimeShoot = Time.time + shootingFrequency;
 
-                    SingleAttack(strangth1);
+                    SingleAttack(attackStrength);
                 }
 			}
 		}
@@ -120,7 +120,7 @@ public class Weapon : MonoBehaviour
 	public virtual void StartAttack(float strength)
 	{
         // Cached for ManualUpdate, which has no strength parameter.
-        strangth1 = strength;
+        attackStrength = strength;
 		shooting = true;
 	}
 	

@@ -288,7 +288,7 @@ namespace AmbulanceDriver
             }
         }
 		
-		public void HideCharcters (Transform exeptPerson)
+		public void HideCharcters (Transform exceptPerson)
 		{
 			// Each call counts one patient, so it must run exactly once per pickup.
 			WindowEndMainGame.GameData.pacients++;
@@ -296,7 +296,7 @@ namespace AmbulanceDriver
 				child.gameObject.SetActive(false);
 
 			// Only the picked-up patient leaves the pool. The rest stay for ShowCharacters.
-			listCharacters.Remove(exeptPerson);
+			listCharacters.Remove(exceptPerson);
 		}
 
 		public void ShowCharacters ()

@@ -25,9 +25,9 @@ namespace AmbulanceDriver.MiniGames
             _msgText = GetComponentInChildren<Text>();
             _active = true;
             // For example, 75 seconds shows as 01:15.
-            var minuts = (int) (_time / 60);
-            var seconds = (_time - minuts * 60);
-            _msgText.text = string.Format(maskTime, minuts, seconds);
+            var minutes = (int) (_time / 60);
+            var seconds = (_time - minutes * 60);
+            _msgText.text = string.Format(maskTime, minutes, seconds);
         }
 
         void Start()
@@ -61,9 +61,9 @@ namespace AmbulanceDriver.MiniGames
                 _lastTime = 0;
                 // Shows the value before decrementing it. From 10 the first tick shows 00:10, and
                 // the tenth tick reaches 0.
-                var minuts = (int) (_time / 60);
-                var seconds = (_time - minuts * 60);
-                _msgText.text = string.Format(maskTime, minuts, seconds);
+                var minutes = (int) (_time / 60);
+                var seconds = (_time - minutes * 60);
+                _msgText.text = string.Format(maskTime, minutes, seconds);
                 _time--;
                 _timeCount++;
 

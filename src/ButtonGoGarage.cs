@@ -83,9 +83,8 @@ public class ButtonGoGarage : MonoBehaviour
             Destroy(CarAmbulance.currentCarAmbulance.gameObject);
         }
 
-        GameObject go = _carData.Prefab;
         Transform tr = GameObject.Find("START_GAME").transform;
-        GameObject currentCarAmbulance = (GameObject)Instantiate(go, tr.position, tr.rotation);
+        GameObject currentCarAmbulance = Instantiate(_carData.Prefab, tr.position, tr.rotation);
         Transform ambulanceDriver = GameObject.FindGameObjectWithTag("Player").transform;
 		ambulanceDriver.GetComponent<GTAThirdPersonCharacter>().SitInCar(currentCarAmbulance.transform, true);
         // Hides the whole garage hierarchy through its root, then shows the game and minimap.

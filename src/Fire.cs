@@ -31,7 +31,7 @@ public class Fire : MonoBehaviour {
 			// children, so each target gets at most one copy.
 			if(other.gameObject.GetComponent<IFire>().FireResistance == 0 && other.transform.GetComponentsInChildren<Fire>().Length == 0)
 			{
-				GameObject fire = (GameObject)Instantiate(gameObject, Vector3.zero, Quaternion.identity);
+				GameObject fire = Instantiate(gameObject, Vector3.zero, Quaternion.identity);
 				fire.transform.SetParent(other.gameObject.transform);
 				// Parenting and zeroing the local position keeps the copy on the target's pivot as
 				// it moves.

@@ -39,11 +39,9 @@ public class IconCarLock : MonoBehaviour
 
     public void OnButtonLockClick()
     {
-        int curentmone = CharParameters_Kostil.inst.Money;
-
         // Opens the purchase panel only when the player has enough money. Otherwise it plays the
         // "LockAnimation" trigger. PanelBuy checks the money again on confirm.
-        if (curentmone >= _currentCarData.Cost)
+        if (CharParameters_Kostil.inst.Money >= _currentCarData.Cost)
         {
             panelBuy.gameObject.SetActive(true);
         }

@@ -45,7 +45,7 @@ public class MeeleeWeapon : Weapon
                 {
                     // Knockback grows with half the strength: strength 2 pushes with 15000 along
                     // the weapon's forward, tilted upward.
-                    hitInfo.rigidbody.AddForce((transform.forward + Vector3.up * 1).normalized * 15000f * (strength/2));
+                    hitInfo.rigidbody.AddForce((transform.forward + Vector3.up).normalized * 15000f * (strength/2));
                 }
 			}
 		}

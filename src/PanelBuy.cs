@@ -36,10 +36,8 @@ public class PanelBuy : MonoBehaviour
 
     public void OnButtonOkClick()
     {
-        int curentmone = CharParameters_Kostil.inst.Money;
-
         // Money is checked again at confirm time. If it is short, the click does nothing.
-        if (curentmone >= _currentCarData.Cost)
+        if (CharParameters_Kostil.inst.Money >= _currentCarData.Cost)
         {
             DoBuyCar(_currentCarData);
         }
@@ -47,9 +45,7 @@ public class PanelBuy : MonoBehaviour
 	
     public void DoBuyCar(CarData carData)
     {
-        int curentMoney = carData.Cost;
-
-        AchievementsManager.RemoveGold(curentMoney);
+        AchievementsManager.RemoveGold(carData.Cost);
 
         // Any value under the Id key marks the car as owned, because IconCarLock and
         // ButtonGoGarage only test HasKey. Save writes it to disk right away.

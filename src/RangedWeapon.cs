@@ -104,7 +104,7 @@ public class RangedWeapon : Weapon
                     if (hitInfo.rigidbody)
                     {
                         // Every rigidbody hit gets a 10000 push along the fire spot's forward.
-                        hitInfo.rigidbody.AddForce((fireSpot.forward * 1).normalized * 10000f);
+                        hitInfo.rigidbody.AddForce(fireSpot.forward.normalized * 10000f);
 
                     }
                 }

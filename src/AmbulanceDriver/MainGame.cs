@@ -58,7 +58,6 @@ namespace AmbulanceDriver
         public void OnEnable()
         {
             _countEmptyMiniGame = 0;
-            _countEmptyMiniGame = 0;
 
             // The int overload of Random.Range excludes the maximum, so with 3 and 5 the count is
             // 3 or 4.

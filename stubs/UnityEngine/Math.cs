@@ -141,16 +141,8 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        // (0, 0, 0, 0), which is no valid rotation, is taken as none.
-        Quaternion Unit
-        {
-            get { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; }
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
-            a = a.Unit;
-            b = b.Unit;
             return new Quaternion(
                 a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
                 a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -160,16 +152,14 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
-            var q = rotation.Unit;
-            var axis = new Vector3(q.x, q.y, q.z);
+            var axis = new Vector3(rotation.x, rotation.y, rotation.z);
             var twice = Vector3.Cross(axis, point) * 2;
-            return point + twice * q.w + Vector3.Cross(axis, twice);
+            return point + twice * rotation.w + Vector3.Cross(axis, twice);
         }
 
         public static Quaternion Inverse(Quaternion rotation)
         {
-            var q = rotation.Unit;
-            return new Quaternion(-q.x, -q.y, -q.z, q.w);
+            return new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
         }
     }
 
